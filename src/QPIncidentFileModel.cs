@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
+using System.Globalization;
 using System.IO;
+using System.Text;
 
 
 namespace QPIncidents
@@ -214,6 +216,106 @@ namespace QPIncidents
                 // Every failure, including access and I/O errors, turns into false with no detail.
                 return false;
             }
+        }
+
+        /// <summary>
+        /// read the incident file from the specified file path, in the form SaveToFile writes it
+        /// </summary>
+        /// <returns>false when the file cannot be read as an incident file; the model then keeps
+        /// what it had</returns>
+        public bool LoadFromFile(string filePath)
+        {
+            try
+            {
+                ArrayList definitions = new ArrayList();
+                ArrayList locations = new ArrayList();
+                ArrayList section = null;
+                QPIncidentDefinition definition = null;
+                QPIncidentLocation location = null;
+                // ReadAllLines splits at "\r\n" and "\n" alike
+                foreach (string fileLine in File.ReadAllLines(filePath, Encoding.UTF8))
+                {
+                    string line = fileLine.Trim();
+                    string[] words = line.Split(' ');
+                    string value = words[words.Length - 1];
+                    if (line == "")
+                    {
+                        continue;
+                    }
+                    else if (line == "incident definitions")
+                    {
+                        section = definitions;
+                    }
+                    else if (line == "incident locations")
+                    {
+                        section = locations;
+                    }
+                    else if (section == definitions && words[0] == "incident")
+                    {
+                        // incident <type> "<name>" <colour>
+                        int nameStart = line.IndexOf('"');
+                        definition = new QPIncidentDefinition(ParseInt(words[1]));
+                        definition.Name = line.Substring(nameStart + 1, line.LastIndexOf('"') - nameStart - 1);
+                        definition.ColorStr = value;
+                        definitions.Add(definition);
+                    }
+                    else if (section == definitions && definition != null)
+                    {
+                        switch (line.Substring(0, line.LastIndexOf(' ')))
+                        {
+                            case "wait time": definition.WaitTime = QPTime.Parse(value); break;
+                            case "wait time deviation": definition.WaitTimeDeviation = QPTime.Parse(value); break;
+                            case "lane": definition.Lane = ParseInt(value); break;
+                            case "passing speed": definition.PassingSpeed = ParseInt(value); break;
+                            case "opposing speed": definition.OpposingSpeed = ParseInt(value); break;
+                            case "start time": definition.StartTime = QPTime.Parse(value); break;
+                            case "end time": definition.EndTime = QPTime.Parse(value); break;
+                            case "from sector": definition.FromSector = ParseInt(value); break;
+                            case "to sector": definition.ToSector = ParseInt(value); break;
+                            case "restriction": definition.Restriction = ParseInt(value); break;
+                            default: return false;
+                        }
+                    }
+                    else if (section == locations && words[0] == "link")
+                    {
+                        location = new QPIncidentLocation(line.Substring("link ".Length));
+                        locations.Add(location);
+                    }
+                    else if (location != null && words[0] == "at" && words[2] == "at" && words[4] == "type"
+                        && (words.Length == 6 || words.Length == 8 && words[6] == "lane"))
+                    {
+                        // at <time> at <distance> type <type> [lane <lane>]
+                        location.AddFixedIncident(new QPFixedIncident(QPTime.Parse(words[1]), QPDistance.Parse(words[3]),
+                            ParseInt(words[5]), words.Length == 8 ? ParseInt(value) : 0));
+                    }
+                    else if (location != null && words.Length == 3 && words[0].EndsWith("%") && words[1] == "type")
+                    {
+                        // <percentage>% type <type>
+                        location.AddRandomIncident(new QPRandomIncident(double.Parse(words[0].TrimEnd('%'),
+                            NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture), ParseInt(value)));
+                    }
+                    else
+                    {
+                        return false;
+                    }
+                }
+                IncidentDefinitions = definitions;
+                IncidentLocations = locations;
+                return true;
+            }
+            catch (System.Exception)
+            {
+                // a line that does not read as its part of the file, or a file that cannot be read
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// read a whole number written with the invariant culture
+        /// </summary>
+        internal static int ParseInt(string text)
+        {
+            return int.Parse(text, CultureInfo.InvariantCulture);
         }
 
 		#endregion

@@ -123,6 +123,10 @@ namespace QPIncidents
             public static readonly String tvCtmAddRandom = "添加随机发生";
             public static readonly String tvCtmRemoveRandom = "移除随机发生";
 
+            public static readonly String MsgInvalidValue = "输入值无效：";
+            public static readonly String MsgSaveFailed = "保存文件失败。";
+            public static readonly String MsgOpenFailed = "无法读取该事件文件。";
+
         }
     }
 }
