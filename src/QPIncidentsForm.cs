@@ -6,7 +6,7 @@ using System.Windows.Forms;
 namespace QPIncidents
 {
 	/// <summary>
-	/// 主窗口：在"事件定义"页编辑事件定义，在"时间地点"页编辑事件地点及其固定事件和随机事件
+	/// 主窗口：在"事件定义"页编辑事件定义，在"事件地点"页编辑事件地点及其固定事件和随机事件
 	/// </summary>
 	public class QPIncidentsForm : Form
 	{

@@ -112,7 +112,7 @@ namespace QPIncidents
             /// <summary>
             /// This string labels the locations tab.
             /// </summary>
-            public static readonly String tabLocations = "时间地点";
+            public static readonly String tabLocations = "事件地点";
 
             public static readonly String tvCtmAddDef = "添加定义";
             public static readonly String tvCtmRemoveDef = "移除定义";
