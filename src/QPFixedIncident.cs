@@ -87,17 +87,17 @@ namespace QPIncidents
         {
             // Example output: "at <time> at <distance> type 3 lane 2"; the time and distance text
             // comes from their own ToString.
-            string string1 = "at " + Time.ToString() +" at " 
+            string text = "at " + Time.ToString() +" at " 
                 +Distance.ToString()+ " type " + IncidentType;
 
             // Only a positive lane is written. With 0 or a negative lane, the lane is left to the
             // definition or to random choice.
             if (Lane>0)
             {
-                string1 = string1+" lane " + Lane;
+                text = text+" lane " + Lane;
             }
 
-            return string1;
+            return text;
         }
 
 		#region 字段
