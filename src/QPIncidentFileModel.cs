@@ -113,7 +113,7 @@ namespace QPIncidents
         /// remove the specified incident definition
         /// </summary>
         /// <param name="definition">the incident definition to remove</param>
-        public void RemoveIncidentDefinitin(QPIncidentDefinition definition)
+        public void RemoveIncidentDefinition(QPIncidentDefinition definition)
 		{
 			IncidentDefinitions.Remove(definition);
 		}

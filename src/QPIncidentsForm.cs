@@ -313,7 +313,7 @@ namespace QPIncidents
 		{
 			if (SelectedDefinition != null)
 			{
-				model.RemoveIncidentDefinitin( SelectedDefinition );
+				model.RemoveIncidentDefinition( SelectedDefinition );
 				tvDefinitions.SelectedNode.Remove();
 				ShowSelection();
 			}
