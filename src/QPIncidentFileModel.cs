@@ -177,7 +177,7 @@ namespace QPIncidents
                 }
                 // The writer uses UTF-8 without a byte order mark, so the Chinese text inside
                 // definitions is written as UTF-8.
-                StreamWriter sr = new StreamWriter(fs);
+                StreamWriter writer = new StreamWriter(fs);
 
                 // Each section header is written only when its list has items, so an empty model
                 // produces an empty file.
@@ -185,27 +185,27 @@ namespace QPIncidents
                 {
                     // WriteLine adds its own line break after the embedded "\r\n", so a blank line
                     // follows each header.
-                    sr.WriteLine("incident definitions\r\n");
+                    writer.WriteLine("incident definitions\r\n");
                     // The foreach casts every element, so an object of another type in the list
                     // throws and the save returns false.
                     foreach (QPIncidentDefinition definition in IncidentDefinitions)
                     {
-                        sr.WriteLine(definition.ToString());
+                        writer.WriteLine(definition.ToString());
                     }
                 }
 
                 if (IncidentLocations.Count > 0)
                 {
-                    sr.WriteLine("incident locations\r\n");
+                    writer.WriteLine("incident locations\r\n");
                     foreach (QPIncidentLocation location in IncidentLocations)
                     {
-                        sr.WriteLine(location.ToString());
+                        writer.WriteLine(location.ToString());
                     }
 
                 }
 
                 // write to the file now
-                sr.Flush();
+                writer.Flush();
                 // The stream is closed only on success; if a write throws, the catch returns false
                 // and leaves the file handle open until collection.
                 fs.Close();
